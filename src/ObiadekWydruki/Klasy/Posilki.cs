@@ -19,7 +19,7 @@ namespace ObiadekWydruki.Klasy
         {
             if (pFiltr.Length > 0)
             {
-                pFiltr = " and (" + pFiltr.Replace("Typ=", "POSILKI.Typ=") + ")";
+                pFiltr = " and (" + pFiltr.Replace("Typ", "POSILKI.Typ") + ")";
             }
 
 

@@ -210,7 +210,7 @@ namespace ObiadekWydruki.Wydruki
                 }
             }
 
-            odpTal = odpTal / ilOsob;
+            if (ilOsob > 0) odpTal = odpTal / ilOsob;
 
             return odpTal;
         }
