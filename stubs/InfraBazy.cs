@@ -43,13 +43,9 @@ namespace Infra.Bazy
 
         public DataTable PolDajDT_DA(string select, string tableName, params object[] parametry)
         {
-            DataTable dt = new DataTable(tableName);
-            using (NpgsqlConnection polaczenie = new NpgsqlConnection(this.cs))
-            using (NpgsqlDataAdapter da = new NpgsqlDataAdapter(DajPolecenie(select, polaczenie, parametry)))
-            {
-                da.Fill(dt);
-            }
-            return dt;
+            DataSet ds = new DataSet();
+            PolDajDS_DA(select, tableName, ds, parametry);
+            return ds.Tables[tableName];
         }
 
         // Wypełnia tabelę tableName zestawu ds, dodając kolumny, których jej brak
