@@ -93,20 +93,20 @@ namespace ObiadekWydruki.Tests
             Assert.Contains("Wartość osobodnia: 1.05 Masa osobodnia: 0.150", raport);
         }
 
-        [Fact]
-        public void DzienBezWydanDaje1IBrakPliku()
+        [Theory]
+        [InlineData(0, "02-12-2026")]                                        // dzień bez wydań
+        [InlineData(3, "01-12-2026")]                                        // grupa bez typów posiłków
+        public void BrakWydanDaje1IBrakPliku(int grupa, string dzien)
         {
-            Assert.Equal(1, Uruchom(0, "02-12-2026"));
+            Assert.Equal(1, Uruchom(grupa, dzien));
             Assert.False(File.Exists(PlikWydruk));
         }
 
-        [Theory]
-        [InlineData(3, BazaTestowa.CS)]                                      // grupa bez typów posiłków
-        [InlineData(0, "Host=localhost;Port=1;Database=obiadek")]            // baza nieosiągalna
-        public void BladDaje100IUsuwaWydruk(int grupa, string cs)
+        [Fact]
+        public void BazaNieosiagalnaDaje100IUsuwaWydruk()
         {
             File.WriteAllText(PlikWydruk, "stary wydruk");
-            Assert.Equal(100, Uruchom(grupa, "01-12-2026", cs));
+            Assert.Equal(100, Uruchom(0, "01-12-2026", "Host=localhost;Port=1;Database=obiadek"));
             Assert.False(File.Exists(PlikWydruk));
         }
     }

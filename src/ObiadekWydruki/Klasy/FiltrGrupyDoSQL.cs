@@ -25,6 +25,9 @@ namespace ObiadekWydruki.Klasy
             int[] defPosilkowTyp = defPosilkow.DajPosilkiWGrupieBezInwentaryzacji(pPodmiot, pIdGrupy);
             string retStr = "";
 
+            // Grupa bez definicji posiłków - filtr nie wybiera żadnego posiłku
+            if (defPosilkowTyp == null) return " Typ is null";
+
 
             for (int i = 0; i < defPosilkowTyp.Length; i++)
             {
