@@ -135,9 +135,9 @@ namespace ObiadekWydruki.Wydruki
 
             }
             //Wylicznie stawki i procenów -> sposób 2
-            foreach (DSWydaniaPosilki.PosilkiRow posiłekRow in ds.Posilki.Rows)
+            foreach (DSWydaniaPosilki.PosilkiRow posilekRow in ds.Posilki.Rows)
             {
-                posiłekRow.procentStawki = Math.Round(posiłekRow.StawkaDzienna / stawkaDzienna * 100 , 3, MidpointRounding.AwayFromZero);
+                posilekRow.procentStawki = Math.Round(posilekRow.StawkaDzienna / stawkaDzienna * 100 , 3, MidpointRounding.AwayFromZero);
             }
 
 
