@@ -58,7 +58,7 @@ namespace ObiadekWydruki.DataSety
             public decimal  ProcDziennegoSpozycia   { get { return (decimal)this["ProcDziennegoSpozycia"]; } }
             public decimal  Wartosc                 { get { return (decimal)this["Wartosc"]; } }
             public decimal  StawkaDzienna           { get { return (decimal)this["StawkaDzienna"]; } set { this["StawkaDzienna"] = value; } }
-            public decimal  procentStawki           { set { this["ProcentStawki"] = value; } }
+            public decimal  ProcentStawki           { set { this["ProcentStawki"] = value; } }
         }
         #endregion
 

@@ -137,7 +137,7 @@ namespace ObiadekWydruki.Wydruki
             //Wylicznie stawki i procenów -> sposób 2
             foreach (DSWydaniaPosilki.PosilkiRow posilekRow in ds.Posilki.Rows)
             {
-                posilekRow.procentStawki = Math.Round(posilekRow.StawkaDzienna / stawkaDzienna * 100 , 3, MidpointRounding.AwayFromZero);
+                posilekRow.ProcentStawki = Math.Round(posilekRow.StawkaDzienna / stawkaDzienna * 100 , 3, MidpointRounding.AwayFromZero);
             }
 
 
