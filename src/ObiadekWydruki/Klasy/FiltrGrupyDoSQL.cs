@@ -28,7 +28,6 @@ namespace ObiadekWydruki.Klasy
             // Grupa bez definicji posiłków - filtr nie wybiera żadnego posiłku
             if (defPosilkowTyp == null) return " Typ is null";
 
-
             for (int i = 0; i < defPosilkowTyp.Length; i++)
             {
                 if (!string.IsNullOrEmpty(retStr)) retStr += " or ";
